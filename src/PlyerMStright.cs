@@ -155,16 +155,16 @@ public class PlyerMStright : MonoBehaviour {
 	void Update()
 	{
 
-        // The timer starts at 4 and shows 3, 2 from the int cast while it is at least 2. Once
-        // below 2 it stops decreasing, so the text keeps showing whatever branch it first lands in
-        // after that.
+        // The timer starts at 4 and shows 3, 2 from the int cast while it is at least 2, then GO
+        // until it reaches 1, when the run starts; below 1 it stops decreasing and the text clears.
         if (timerCount >= 2)
         {
             timerCount = timerCount - Time.deltaTime;
             Gui_PlayArea.TimerText.text = ((int)timerCount).ToString();
         }
-        else if (timerCount < 2 && timerCount < 1)
+        else if (timerCount < 2 && timerCount > 1)
         {
+            timerCount = timerCount - Time.deltaTime;
             Gui_PlayArea.TimerText.text = "GO";
         }
         else
