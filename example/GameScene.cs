@@ -118,9 +118,9 @@ public static partial class Scenes
 	}
 
 	/// <summary>The Resources prefab of a character: the runner's body, and AJ, the figure it steers.</summary>
-	static GameObject Runner()
+	static GameObject Runner(string name)
 	{
-		GameObject root = Make("Runner");
+		GameObject root = Make(name);
 		root.AddComponent<Rigidbody>().mass = 50;
 		root.AddComponent<AudioSource>();
 		PlyerMStright runner = root.AddComponent<PlyerMStright>();
@@ -130,6 +130,7 @@ public static partial class Scenes
 		Box(aj, 2, 4, 2);
 		runner.anim = aj.AddComponent<Animator>();
 		runner.myplayer = aj;
+		runner.bodyMesh = Make(name + "Body", aj.transform);
 		runner.skidMarks = Make("SkidMarks", aj.transform);
 		runner.flames = Make("Flames", aj.transform);
 		runner.shieldObj = Make("ShieldObj", aj.transform);

@@ -17,7 +17,11 @@ public static partial class Scenes
 		Engine.scenes["Menu"] = Menu;
 		Engine.scenes["Store"] = Store;
 		Engine.scenes["Game"] = Game;
-		for (int i = 1; i <= 7; i++) Resources.builders["Player" + i] = Runner;
+		for (int i = 1; i <= 7; i++)
+		{
+			string name = "Player" + i;
+			Resources.builders[name] = () => Runner(name);
+		}
 	}
 
 	static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
