@@ -105,13 +105,16 @@ public static partial class Scenes
 		});
 	}
 
-	/// <summary>An obstacle dropped from y 35 onto the track: layer 9, tagged Obstacle, a trigger box on a body.</summary>
+	/// <summary>
+	/// An obstacle dropped from y 35 onto the track: layer 9, tagged Obstacle, a trigger box on a body.
+	/// They start on the side lanes, more than 300 apart in each.
+	/// </summary>
 	static GameObject Obstacle<T>(int number) where T : MonoBehaviour, new()
 	{
-		GameObject o = Make(typeof(T).Name + number, null, 0, 35, 150 * number);
+		GameObject o = Make(typeof(T).Name + number, null, number % 2 == 1 ? 10 : -10, 35, 95 + 154 * (number - 1));
 		o.tag = "Obstacle";
 		o.layer = 9;
-		Box(o, 4, 3, 2, true);
+		Box(o, 2, 3, 2, true);
 		o.AddComponent<Rigidbody>().mass = 10;
 		o.AddComponent<T>();
 		return o;
@@ -127,7 +130,7 @@ public static partial class Scenes
 		GameObject aj = Make("AJ", root.transform);
 		aj.tag = "Player";
 		aj.layer = 8;
-		Box(aj, 2, 4, 2);
+		Box(aj, 1, 4, 1);
 		runner.anim = aj.AddComponent<Animator>();
 		runner.myplayer = aj;
 		runner.bodyMesh = Make(name + "Body", aj.transform);
