@@ -77,7 +77,7 @@ namespace UnityEngine
 		/// <summary>Calls the script's method of that name, if it has one; an exception is logged.</summary>
 		public static object Send(MonoBehaviour b, string method, params object[] args)
 		{
-			string key = b.GetType().FullName + "." + method;
+			string key = b.GetType().FullName + "." + method + "/" + args.Length;
 			MethodInfo m;
 			if (!methods.TryGetValue(key, out m))
 			{

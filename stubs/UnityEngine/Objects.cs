@@ -106,7 +106,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		/// <summary>
 		/// A copy of this object and its children in which references to parts of the original point
@@ -292,6 +291,5 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) { return children[index]; }
 		public int GetChildCount() { return children.Count; }
-		public int childCount { get { return children.Count; } }
 	}
 }
