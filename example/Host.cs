@@ -51,13 +51,10 @@ public static class Host
 			Tap(o.guiTexture.GetScreenRect().center);
 			return true;
 		}
-		foreach (KeyValuePair<string, Rect> button in GUI.buttons.Where(b => b.Key == name).ToArray())
-		{
-			Vector2 c = button.Value.center;
-			Tap(new Vector2(c.x, Screen.height - c.y));
-			return true;
-		}
-		return false;
+		if (!GUI.buttons.Any(b => b.Key == name)) return false;
+		Vector2 c = GUI.buttons.First(b => b.Key == name).Value.center;
+		Tap(new Vector2(c.x, Screen.height - c.y));
+		return true;
 	}
 
 	/// <summary>Presses at the screen's centre, drags a quarter of the screen over a few frames, releases.</summary>
