@@ -26,8 +26,7 @@ public class RunTests : Play
 	/// <summary>A copy of a pickup prefab on the ground, that far ahead of the runner in its lane.</summary>
 	static GameObject Drop(GameObject prefab, float ahead)
 	{
-		var o = (GameObject)Object.Instantiate(prefab, new Vector3(aj.x, 2, aj.z + ahead), Quaternion.identity);
-		return o;
+		return (GameObject)Object.Instantiate(prefab, new Vector3(aj.x, 2, aj.z + ahead), Quaternion.identity);
 	}
 
 	/// <summary>A box of the engine's part, tagged as the scripts test it, that far ahead of the runner.</summary>
