@@ -96,11 +96,15 @@ namespace UnityEngine
 			Console.WriteLine("Exception: " + e);
 		}
 
+		/// <summary>The components of that type on the scene's active objects, as they are now.</summary>
+		internal static T[] Active<T>()
+		{
+			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
+		}
+
 		static IEnumerable<MonoBehaviour> Running()
 		{
-			return objects.ToArray().Where(o => o.activeInHierarchy)
-				.SelectMany(o => o.components.OfType<MonoBehaviour>().ToArray())
-				.Where(b => b.enabled && !b.destroyed && b.gameObject.activeInHierarchy).ToArray();
+			return Active<MonoBehaviour>().Where(b => b.enabled && !b.destroyed).ToArray();
 		}
 
 		static void Each(string message)

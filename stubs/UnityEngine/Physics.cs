@@ -86,17 +86,12 @@ namespace UnityEngine
 
 		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored.Contains(layer1 * 32 + layer2); }
 
-		static Collider[] Colliders()
-		{
-			return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).ToArray();
-		}
-
 		/// <summary>Moves the awake bodies, then finds the pairs that touch and sends their messages.</summary>
 		internal static void Simulate()
 		{
-			foreach (Rigidbody body in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody>()).ToArray())
+			foreach (Rigidbody body in Engine.Active<Rigidbody>())
 				body.Move();
-			Collider[] all = Colliders();
+			Collider[] all = Engine.Active<Collider>();
 			var now = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
@@ -167,7 +162,7 @@ namespace UnityEngine
 		{
 			hit = new RaycastHit { distance = float.PositiveInfinity };
 			Vector3 dir = direction.normalized;
-			foreach (Collider c in Colliders())
+			foreach (Collider c in Engine.Active<Collider>())
 			{
 				Vector3 min = c.min, max = c.max;
 				float near = float.NegativeInfinity, far = float.PositiveInfinity;
