@@ -51,8 +51,9 @@ public static class Host
 			Tap(o.guiTexture.GetScreenRect().center);
 			return true;
 		}
-		if (!GUI.buttons.Any(b => b.Key == name)) return false;
-		Vector2 c = GUI.buttons.First(b => b.Key == name).Value.center;
+		KeyValuePair<string, Rect> button = GUI.buttons.FirstOrDefault(b => b.Key == name);
+		if (button.Key == null) return false;
+		Vector2 c = button.Value.center;
 		Tap(new Vector2(c.x, Screen.height - c.y));
 		return true;
 	}
