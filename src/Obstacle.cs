@@ -56,8 +56,7 @@ public class Obstacle : MonoBehaviour {
 			
 			RaycastHit hit1;
 			// Anything tagged as an obstacle within 300 units ahead causes a further 700-unit jump
-			// to avoid clustering. The checks here use "SlideObstacles" while OnTriggerEnter
-			// checks "SlideObstacle"; each matches only its exact tag.
+			// to avoid clustering.
 			if (Physics.Raycast (transform.position, transform.forward, out hit1, 300f))
 			{
 				
@@ -91,7 +90,7 @@ public class Obstacle : MonoBehaviour {
 			transform.position = new Vector3(transform.position.x, yyy, transform.position.z + farDistance);
 		}
 		
-		else if (cols.tag == "SlideObstacle")
+		else if (cols.tag == "SlideObstacles")
 		{
 			transform.position = new Vector3(transform.position.x, yyy, transform.position.z + farDistance);
 		}

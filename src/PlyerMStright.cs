@@ -78,7 +78,7 @@ public class PlyerMStright : MonoBehaviour {
     private bool isOnJump;
     private bool isRestarted;
     public static bool runningfirst;
-    private float oldVelocity;
+    private float oldVelocity = 70f;
     private float spee = 1f;
     private bool moveIt = true;
     private float maxJumpHeight = 10f;
@@ -357,8 +357,8 @@ public class PlyerMStright : MonoBehaviour {
 
             shieldFun();
 
-            // When the bonus ends, obstacle layer 9 is re-enabled two seconds later by
-            // endIgnoreCollision, giving a short grace period. Layer 12 is not restored there.
+            // When the bonus ends, obstacle layers 9 and 12 are re-enabled two seconds later by
+            // endIgnoreCollision, giving a short grace period.
             if (bonusLevel)
             {
                 BonusTime -= Time.deltaTime;
@@ -374,7 +374,8 @@ public class PlyerMStright : MonoBehaviour {
             }
 
             // After a restart the speed climbs by 1 per frame from 0 back to the speed saved
-            // before the crash. oldVelocity only changes when that speed was above 70.
+            // before the crash. oldVelocity starts at the base speed of 70 and only changes when
+            // that speed was above 70.
             if (isRestarted && PlayerVelocity < oldVelocity)
             {
                 PlayerVelocity += 1;
@@ -444,6 +445,7 @@ public class PlyerMStright : MonoBehaviour {
     void endIgnoreCollision()
     {
         Physics.IgnoreLayerCollision(8, 9, false);
+        Physics.IgnoreLayerCollision(8, 12, false);
         shieldObj.SetActive(false);
         CancelInvoke("endIgnoreCollision");
     }
@@ -740,6 +742,9 @@ public class PlyerMStright : MonoBehaviour {
         {
             shield = true;
             audio.PlayOneShot(PowerUpClip);
+            Physics.IgnoreLayerCollision(8, 9);
+            Physics.IgnoreLayerCollision(8, 12);
+            shieldObj.SetActive(true);
         SmoothFollowCs.mee.Magnetparticles.SetActive(true);
 			cold.gameObject.transform.position = cold.gameObject.transform.position - powerUpsAway;
 			Invoke("StopEmitter",3f);

@@ -163,6 +163,7 @@ public class StorePage : MonoBehaviour
 		}
 		
 		if(window2.guiTexture.GetScreenRect().Contains(position) && (PlayerPrefs.GetString(GameEnums.freeCoins1) == "false")){
+			CancelInvoke("giveFreeCoins1");
 			Invoke("giveFreeCoins1", 5.0f);
 			
 			GameConfigs2015.shareNew();
@@ -170,10 +171,12 @@ public class StorePage : MonoBehaviour
 			Analytics.gua.sendEventHit("ShareStore","SharePublishEvent",null,-1);
 		}
 		if(window3.guiTexture.GetScreenRect().Contains(position) && (PlayerPrefs.GetString(GameEnums.freeCoins2) == "false")){
+			CancelInvoke("giveFreeCoins2");
 			Invoke("giveFreeCoins2", 5.0f);
 			Application.OpenURL("market://details?id=com.timuzsolutions.stuntman3d");
 		}
 		if(window4.guiTexture.GetScreenRect().Contains(position) && (PlayerPrefs.GetString(GameEnums.freeCoins3) == "false")){
+			CancelInvoke("giveFreeCoins3");
 			Invoke("giveFreeCoins3", 5.0f);
 			
 			GameConfigs2015.shareNew();

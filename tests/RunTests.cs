@@ -259,6 +259,11 @@ public class RunTests : Play
 		Assert.False(runner.shield);
 		Assert.False(Physics.GetIgnoreLayerCollision(8, 9) || Physics.GetIgnoreLayerCollision(8, 12));
 		Assert.False(Gui_PlayArea.gui.coinsDoubler.gameObject.activeSelf);
+
+		Block("Shield", 0, 30);
+		Wait(1);
+		Assert.True(runner.shield && runner.shieldObj.activeSelf);
+		Assert.True(Physics.GetIgnoreLayerCollision(8, 9) && Physics.GetIgnoreLayerCollision(8, 12));
 	}
 
 	[Fact]
@@ -346,6 +351,17 @@ public class RunTests : Play
 		Assert.True(runner.StopRun);
 		Assert.False(Button("Continue"));
 		Assert.True(Button("Menu"));
+
+		// A crash at the starting speed of 70 ramps back up to it.
+		LoopTrackCs.isStart = true;
+		PlayerPrefs.SetInt(GameEnums.Keys, 1);
+		StartRun();
+		ClearObstacles();
+		Block("Obstacle", 9, 10);
+		Wait(0.5f);
+		Assert.True(Host.Tap("Continue"));
+		Wait(3);
+		Assert.InRange(runner.PlayerVelocity, 70, 73);
 	}
 
 	[Fact]
