@@ -44,10 +44,10 @@ public class PlyerMStright : MonoBehaviour {
 	private LoopTrackCs lt;
 	private bool feltDown;
 	public ParticleEmitter waterPartcls ;
-	private float XX ;
-	private float YY ;
-	private float tempx ;
-	private float tempy ;
+	private float dragX ;
+	private float dragY ;
+	private float absDragX ;
+	private float absDragY ;
 	private bool canPlayerMove;
     public float boosttime = 8f;
 	public bool StrightMove;
@@ -117,7 +117,6 @@ public class PlyerMStright : MonoBehaviour {
         tiltMove = true; 
         boosttime = 10f;
         Time.timeScale = 1;        
-        Time.timeScale = 1f;        
         StopRun = true;
 
         // Three lanes at x = -14, 0 and 14, indexed 0..2 by currentIndex; index 1 is the centre
@@ -259,35 +258,35 @@ public class PlyerMStright : MonoBehaviour {
 
             if (Input.GetMouseButton(0))
             {                
-					XX = Input.mousePosition.x - currentPos.x;
-					YY = Input.mousePosition.y - currentPos.y;					
-					if (XX < 0)
+					dragX = Input.mousePosition.x - currentPos.x;
+					dragY = Input.mousePosition.y - currentPos.y;					
+					if (dragX < 0)
 					{
-						tempx = -1 * XX;
+						absDragX = -1 * dragX;
 					}
 					else
 					{
-						tempx = XX;
+						absDragX = dragX;
 					}
 					
-					if (YY < 0)
+					if (dragY < 0)
 					{
-						tempy = -1 * YY;
+						absDragY = -1 * dragY;
 					}
 					else
 					{
-						tempy = YY;
+						absDragY = dragY;
 					}					
 					if (canPlayerMove)
 					{
 						// The larger axis of the drag decides the gesture: horizontal means a lane
 						// change, and vertical means a slide when dragging down or a jump when
 						// dragging up.
-						if (tempx > tempy)
+						if (absDragX > absDragY)
 						{
-							if (tempx > minimumDrag)
+							if (absDragX > minimumDrag)
 							{
-								if (XX < 0)
+								if (dragX < 0)
 								{
 									LeftTurn();
 									canPlayerMove = false;
@@ -301,9 +300,9 @@ public class PlyerMStright : MonoBehaviour {
 						}
 						else
 						{
-							if (tempy > minimumDrag)
+							if (absDragY > minimumDrag)
 							{
-								if (YY < 0)
+								if (dragY < 0)
 								{
 									Roll();
 									canPlayerMove = false;
@@ -619,7 +618,7 @@ public class PlyerMStright : MonoBehaviour {
         isRestarted = true;
         StopRun = false;
         showKeyPop = false;
-        transform.rigidbody.useGravity = true;
+        rigidbody.useGravity = true;
         StartCoroutine(comeDown(0.1f));
         transform.position = new Vector3(playerRestore.x, transform.position.y + 15f, transform.position.z - 50);
         currentIndex = 1;
@@ -694,13 +693,13 @@ public class PlyerMStright : MonoBehaviour {
 
     public static int AlldressfromEnum;
     public static bool magnetEnabled;
-    void OnTriggerEnter(Collider cold)
+    void OnTriggerEnter(Collider other)
     {        
-		if (cold.tag == "Coin")
+		if (other.tag == "Coin")
         {
 			if(magnetEnabled)
         	{
-            cold.gameObject.SetActive(false);
+            other.gameObject.SetActive(false);
         	}
         	else{        		
         	}     
@@ -712,7 +711,7 @@ public class PlyerMStright : MonoBehaviour {
 			
 			Gui_PlayArea.gui.Coins += 1;
         }		
-		if (cold.tag == "Obstacle")
+		if (other.tag == "Obstacle")
         {
 			// An obstacle hit is survived only while the Jump animation flag is set, and a slide
 			// obstacle hit only while Roll is set.
@@ -721,24 +720,24 @@ public class PlyerMStright : MonoBehaviour {
         	Fall();
 			}
         }
-		if (cold.tag == "Magnet")
+		if (other.tag == "Magnet")
         {
             audio.PlayOneShot(magnetClip);
             magnetEnabled = true;
             magnettime = 10;
 			// Collected trigger pickups are moved 100 units back along z instead of being
 			// destroyed, which takes them out of play while keeping the object.
-			cold.gameObject.transform.position = cold.gameObject.transform.position - powerUpsAway;
+			other.transform.position = other.transform.position - powerUpsAway;
 			SmoothFollowCs.mee.Magnetparticles.SetActive(true);
 			Invoke("StopEmitter",3f);
         }
-		if (cold.gameObject.name == "MagicBox")
+		if (other.gameObject.name == "MagicBox")
         { 		
-			cold.gameObject.transform.position = cold.gameObject.transform.position - powerUpsAway;
+			other.transform.position = other.transform.position - powerUpsAway;
 			Invoke("StopEmitter",2f);
 			audio.PlayOneShot(PowerUpClip);
         }
-		if (cold.gameObject.name == "Shield")
+		if (other.gameObject.name == "Shield")
         {
             shield = true;
             audio.PlayOneShot(PowerUpClip);
@@ -746,35 +745,35 @@ public class PlyerMStright : MonoBehaviour {
             Physics.IgnoreLayerCollision(8, 12);
             shieldObj.SetActive(true);
         SmoothFollowCs.mee.Magnetparticles.SetActive(true);
-			cold.gameObject.transform.position = cold.gameObject.transform.position - powerUpsAway;
+			other.transform.position = other.transform.position - powerUpsAway;
 			Invoke("StopEmitter",3f);
 		}
-        if (cold.tag == "splCandie")
+        if (other.tag == "splCandie")
         {
             audio.PlayOneShot(PowerUpClip);
-            cold.gameObject.transform.position = cold.gameObject.transform.position - powerUpsAway;
+            other.transform.position = other.transform.position - powerUpsAway;
             SmoothFollowCs.mee.keyparticles.SetActive(true);
             Invoke("StopEmitter", 2f);
             // Candies and keys are saved to PlayerPrefs the moment they are picked up, so the
             // totals persist even if the run fails.
             PlayerPrefs.SetInt(GameEnums.specialCandies, PlayerPrefs.GetInt(GameEnums.specialCandies) + 1);
         }
-        if (cold.tag == "Key")
+        if (other.tag == "Key")
         {
             audio.PlayOneShot(PowerUpClip);
             PlayerPrefs.SetInt(GameEnums.Keys, PlayerPrefs.GetInt(GameEnums.Keys) + 1);
-			cold.gameObject.transform.position = cold.gameObject.transform.position - powerUpsAway;
+			other.transform.position = other.transform.position - powerUpsAway;
 			SmoothFollowCs.mee.keyparticles.SetActive(true);
             Invoke("StopEmitter", 2f);
         }
 	
-		if(cold.tag == "Ramp")
+		if(other.tag == "Ramp")
 		{		
 			SmoothFollowCs.mee.runOnGround =false;
 			playerY= myplayer.transform.position.y;			
 			PlayerVelocity = 30;	
 		}
-        if (cold.tag == "SlideObstacle")
+        if (other.tag == "SlideObstacle")
         {
             if (!anim.GetBool("Roll"))
             {
@@ -797,9 +796,9 @@ public class PlyerMStright : MonoBehaviour {
         SmoothFollowCs.mee.magnetIcon.transform.position = Vector3.zero;
     }
 
-    void OnCollisionEnter(Collision cols)
+    void OnCollisionEnter(Collision collision)
     {
-        if (cols.gameObject.name == "Box005")
+        if (collision.gameObject.name == "Box005")
         {
             if (!boosterEnabled)
             {
@@ -810,11 +809,11 @@ public class PlyerMStright : MonoBehaviour {
         }
 
 
-        else if (cols.gameObject.tag == "Obstacle")
+        else if (collision.gameObject.tag == "Obstacle")
         {
             Fall();
         }
-        else if (cols.gameObject.tag == "SlideObstacle")
+        else if (collision.gameObject.tag == "SlideObstacle")
         {
             if (!anim.GetBool("Roll"))
             {
@@ -822,9 +821,9 @@ public class PlyerMStright : MonoBehaviour {
             }
         }
        
-		else if (cols.gameObject.tag == "Shield")
+		else if (collision.gameObject.tag == "Shield")
         {
-            Destroy(cols.gameObject);			
+            Destroy(collision.gameObject);			
 			shield = true;            
             audio.PlayOneShot(PowerUpClip);
             Physics.IgnoreLayerCollision(8, 9);
@@ -833,35 +832,35 @@ public class PlyerMStright : MonoBehaviour {
             SmoothFollowCs.mee.Magnetparticles.SetActive(true);
            Invoke("StopEmitter", 2f);
         }
-        else if (cols.gameObject.tag == "MagicBox")
+        else if (collision.gameObject.tag == "MagicBox")
         {
-            Destroy(cols.gameObject);
+            Destroy(collision.gameObject);
             Physics.IgnoreLayerCollision(8, 9);
             Physics.IgnoreLayerCollision(8, 12);
             bonusLevel = true;
             shieldObj.SetActive(true);
             LoopTrackCs.looptrackCs.randomTheme = 11;
         }
-        else if (cols.gameObject.tag == "Magnet")
+        else if (collision.gameObject.tag == "Magnet")
         {
-            Destroy(cols.gameObject);			
+            Destroy(collision.gameObject);			
 			audio.PlayOneShot(magnetClip);           
             magnetEnabled = true;
             magnettime = 10;
              SmoothFollowCs.mee.Magnetparticles.SetActive(true);
             Invoke("StopEmitter", 2f);
         }
-        else if (cols.gameObject.tag == "Key")
+        else if (collision.gameObject.tag == "Key")
         {
-            Destroy(cols.gameObject);
+            Destroy(collision.gameObject);
             SmoothFollowCs.mee.Magnetparticles.SetActive(true);
             audio.PlayOneShot(PowerUpClip);
             PlayerPrefs.SetInt(GameEnums.Keys, PlayerPrefs.GetInt(GameEnums.Keys) + 1); 
             Invoke("StopEmitter", 2f);
         }
-        else if (cols.gameObject.tag == "Coin")
+        else if (collision.gameObject.tag == "Coin")
         {
-            cols.gameObject.SetActive(false);			
+            collision.gameObject.SetActive(false);			
 			if (!playlooptrack)
         	{
 			 audio.PlayOneShot(coinClip);
@@ -885,7 +884,7 @@ public class PlyerMStright : MonoBehaviour {
         }
        
     
-		else if(cols.gameObject.name =="InsideCurve")
+		else if(collision.gameObject.name =="InsideCurve")
 		{
 			SmoothFollowCs.mee.runOnGround =false;
 			playerY= myplayer.transform.position.y;			
