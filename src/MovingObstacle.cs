@@ -11,7 +11,7 @@ public class MovingObstacle : MonoBehaviour {
 	private bool canMoveNow = false;
 	private int[] coinPos = {10,0,-10};
 	public float speed = 0.2f;
-	private int yyy = 35;
+	private int respawnHeight = 35;
 	private float farDistance = 700;
 	private float[] vals = { 400, 600, 800 };
 	// Use this for initialization
@@ -28,7 +28,7 @@ public class MovingObstacle : MonoBehaviour {
 		{
 			// Respawn point is 50 units behind the player; the obstacle respawns once it falls
 			// behind that.
-			PlayerZpos = player.transform.position.z - 50;
+			PlayerZpos = player.position.z - 50;
 			if(PlayerZpos > this.transform.position.z)
 			{
 				RandomX = Random.Range(0,3);
@@ -41,12 +41,12 @@ public class MovingObstacle : MonoBehaviour {
 					// only 400 or 600 while backward ones can also pick 800. With the player at z
 					// 1000, the new z is 1350 or 1550.
 					RandomX = Random.Range(0,2);
-					this.transform.position = new Vector3(this.transform.position.x, yyy, PlayerZpos + vals[RandomX]);
+					this.transform.position = new Vector3(this.transform.position.x, respawnHeight, PlayerZpos + vals[RandomX]);
 					canMoveNow = false;	
 				}
 				else
 				{
-					this.transform.position = new Vector3(this.transform.position.x, yyy, PlayerZpos + vals[RandomX]);
+					this.transform.position = new Vector3(this.transform.position.x, respawnHeight, PlayerZpos + vals[RandomX]);
 					canMoveNow = false;
 				}
 
@@ -59,16 +59,16 @@ public class MovingObstacle : MonoBehaviour {
 			if (Physics.Raycast (transform.position, transform.forward, out hit, 300)) {
 				
 				if (hit.collider.tag == "Obstacle" || hit.collider.tag == "SlideObstacles") {
-					this.transform.position = new Vector3(this.transform.position.x,yyy,this.transform.position.z+farDistance);	
+					this.transform.position = new Vector3(this.transform.position.x,respawnHeight,this.transform.position.z+farDistance);	
 				}
 			}
 		}
 	}
 
-	void OnTriggerEnter(Collider cols)
+	void OnTriggerEnter(Collider other)
 	{
 		this.transform.rotation = Quaternion.Euler(0,0,0);
-		if(cols.tag == "Ground")
+		if(other.tag == "Ground")
 		{
 			this.rigidbody.Sleep();
 			print("Moooving hit with ground");
@@ -78,72 +78,72 @@ public class MovingObstacle : MonoBehaviour {
 			this.transform.position = new Vector3(this.transform.position.x,this.transform.position.y+1,this.transform.position.z);
 		}
 
-		if(cols.tag == "Obstacle")
+		if(other.tag == "Obstacle")
 		{
 			// Only moves it when it is more than 250 units ahead of the player; the collision
 			// handlers use 350.
 			if(player && this.transform.position.z-player.position.z > 250) 
 			{
 				// Integer overload, giving 300 to 699.
-				float Otacle = Random.Range(300,700);
-				this.transform.position = new Vector3(this.transform.position.x,yyy,this.transform.position.z+Otacle);
+				float ObstacleDistance = Random.Range(300,700);
+				this.transform.position = new Vector3(this.transform.position.x,respawnHeight,this.transform.position.z+ObstacleDistance);
 			}
 		}
-		if(cols.gameObject.tag == "SlideObstacles")
+		if(other.gameObject.tag == "SlideObstacles")
 		{
 			if(player && this.transform.position.z-player.position.z > 250)
 			{
-				this.transform.position = new Vector3(this.transform.position.x,yyy,this.transform.position.z+60);
+				this.transform.position = new Vector3(this.transform.position.x,respawnHeight,this.transform.position.z+60);
 			}
 		}
-		if(cols.gameObject.name == "ramp")
+		if(other.gameObject.name == "ramp")
 		{
 			canMoveNow = true;
 		}
 	}
 	
-	void OnCollisionEnter(Collision cols)
+	void OnCollisionEnter(Collision collision)
 	{
 		if(player)
 		{
 			this.transform.rotation = Quaternion.Euler(0,0,0);
-			if(cols.gameObject.tag == "Ground")
+			if(collision.gameObject.tag == "Ground")
 			{
 				print("Moooving hit with ground");
 				this.rigidbody.velocity = Vector3.zero;
 				this.rigidbody.angularVelocity = Vector3.zero;
 			}
 			
-			if(cols.gameObject.tag == "Obstacle")
+			if(collision.gameObject.tag == "Obstacle")
 			{
 				float ObstacleDistance = Random.Range(300,700);
 				if(this.transform.position.z-player.position.z > 350) 
 				{
 					
-					this.transform.position = new Vector3(this.transform.position.x,yyy,this.transform.position.z+ObstacleDistance);
+					this.transform.position = new Vector3(this.transform.position.x,respawnHeight,this.transform.position.z+ObstacleDistance);
 				}
 			}
-			if(cols.gameObject.tag == "MagicBox" || cols.gameObject.tag == "Shield" || cols.gameObject.tag == "Key")
+			if(collision.gameObject.tag == "MagicBox" || collision.gameObject.tag == "Shield" || collision.gameObject.tag == "Key")
 			{
 				if(this.transform.position.z-player.position.z > 350)
 				{
-					// Pickup hits reset the height to 10 rather than yyy.
+					// Pickup hits reset the height to 10 rather than respawnHeight.
 					this.transform.position = new Vector3(this.transform.position.x,10,this.transform.position.z+60);
 				}
 			}
-			if(cols.gameObject.tag == "SlideObstacles")
+			if(collision.gameObject.tag == "SlideObstacles")
 			{
 				if(this.transform.position.z-player.position.z > 350)
 				{
-					this.transform.position = new Vector3(this.transform.position.x,yyy,this.transform.position.z+60);
+					this.transform.position = new Vector3(this.transform.position.x,respawnHeight,this.transform.position.z+60);
 				}
 			}
 
-			if(cols.gameObject.name == "ramp")
+			if(collision.gameObject.name == "ramp")
 			{
 				if(this.transform.position.z-player.position.z > 350)
 				{
-					this.transform.position = new Vector3(this.transform.position.x,yyy,this.transform.position.z+60);
+					this.transform.position = new Vector3(this.transform.position.x,respawnHeight,this.transform.position.z+60);
 				}
 				canMoveNow = true;
 			}
@@ -154,25 +154,25 @@ public class MovingObstacle : MonoBehaviour {
 	/// Called on every physics step while touching, so the push repeats with a new random distance
 	/// until the bodies separate.
 	/// </summary>
-	void OnCollisionStay(Collision cols)
+	void OnCollisionStay(Collision collision)
 	{
 		if(player)
 		{
-			if(cols.gameObject.tag == "Obstacle")
+			if(collision.gameObject.tag == "Obstacle")
 			{
 				float ObstacleDistance = Random.Range(300,700);
 				if(this.transform.position.z-player.position.z > 350) 
 				{
 					
-					this.transform.position = new Vector3(this.transform.position.x,yyy,this.transform.position.z+ObstacleDistance);
+					this.transform.position = new Vector3(this.transform.position.x,respawnHeight,this.transform.position.z+ObstacleDistance);
 				}
 			}
 			
-			if(cols.gameObject.tag == "SlideObstacles")
+			if(collision.gameObject.tag == "SlideObstacles")
 			{
 				if(this.transform.position.z-player.position.z > 350)
 				{
-					this.transform.position = new Vector3(this.transform.position.x,yyy,this.transform.position.z+60);
+					this.transform.position = new Vector3(this.transform.position.x,respawnHeight,this.transform.position.z+60);
 				}
 			}
 		}

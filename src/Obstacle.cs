@@ -14,7 +14,7 @@ public class Obstacle : MonoBehaviour {
 	float PlayerZpos;
 	int RandomX;
 	float RandomZ;
-	int yyy = 35;
+	int respawnHeight = 35;
 	
 	public bool isCenterObj;
 	
@@ -33,7 +33,7 @@ public class Obstacle : MonoBehaviour {
 		
 		if (player)
 		{
-			PlayerZpos = player.transform.position.z - 50;
+			PlayerZpos = player.position.z - 50;
 			
 			
 			// Recycles once the obstacle is more than 50 units behind the player; y = 35 puts it
@@ -46,9 +46,9 @@ public class Obstacle : MonoBehaviour {
 				rigidbody.velocity = Vector3.zero;
 				transform.rotation = Quaternion.Euler(0, 0, 0);
 				if(isCenterObj){
-					transform.position = new Vector3(0, yyy, PlayerZpos + farDistance);
+					transform.position = new Vector3(0, respawnHeight, PlayerZpos + farDistance);
 				}else{
-					transform.position = new Vector3(transform.position.x, yyy, PlayerZpos + farDistance);
+					transform.position = new Vector3(transform.position.x, respawnHeight, PlayerZpos + farDistance);
 				}
 			}
 			
@@ -62,7 +62,7 @@ public class Obstacle : MonoBehaviour {
 				
 				if (hit1.collider.tag == "Obstacle" || hit1.collider.tag == "SlideObstacles")
 				{
-					transform.position = new Vector3(transform.position.x, yyy, transform.position.z + farDistance);
+					transform.position = new Vector3(transform.position.x, respawnHeight, transform.position.z + farDistance);
 				}        
 			}
 			
@@ -70,10 +70,10 @@ public class Obstacle : MonoBehaviour {
 		
 	}
 	
-	void OnTriggerEnter (Collider cols)
+	void OnTriggerEnter (Collider other)
 	{
 		
-		if (cols.tag == "Ground")
+		if (other.tag == "Ground")
 		{
 			// On landing, the body is put to sleep and lifted by 1 unit so it rests on the ground
 			// instead of inside it.
@@ -85,48 +85,48 @@ public class Obstacle : MonoBehaviour {
 			transform.position = new Vector3(transform.position.x, transform.position.y + 1.0f, transform.position.z);
 		}
 		
-		else if (cols.tag == "Obstacle")
+		else if (other.tag == "Obstacle")
 		{
-			transform.position = new Vector3(transform.position.x, yyy, transform.position.z + farDistance);
+			transform.position = new Vector3(transform.position.x, respawnHeight, transform.position.z + farDistance);
 		}
 		
-		else if (cols.tag == "SlideObstacles")
+		else if (other.tag == "SlideObstacles")
 		{
-			transform.position = new Vector3(transform.position.x, yyy, transform.position.z + farDistance);
+			transform.position = new Vector3(transform.position.x, respawnHeight, transform.position.z + farDistance);
 		}
-		else if(cols.name == "ramp"){
-			transform.position = new Vector3(transform.position.x, yyy, transform.position.z + farDistance);
+		else if(other.name == "ramp"){
+			transform.position = new Vector3(transform.position.x, respawnHeight, transform.position.z + farDistance);
 		}
 		
 	}
 	
-	void OnCollisionEnter (Collision cols)
+	void OnCollisionEnter (Collision collision)
 	{
 		
-		if (cols.gameObject.tag == "Ground")
+		if (collision.gameObject.tag == "Ground")
 		{
 			rigidbody.velocity = Vector3.zero;
 			rigidbody.angularVelocity = Vector3.zero;
 		}
 		
-		else if (cols.gameObject.tag == "Obstacle")
+		else if (collision.gameObject.tag == "Obstacle")
 		{
-			transform.position = new Vector3(transform.position.x, yyy, transform.position.z + farDistance);
+			transform.position = new Vector3(transform.position.x, respawnHeight, transform.position.z + farDistance);
 		}
 		
-		else if (cols.gameObject.tag == "SlideObstacles")
+		else if (collision.gameObject.tag == "SlideObstacles")
 		{
-			transform.position = new Vector3(transform.position.x, yyy, transform.position.z + farDistance);
+			transform.position = new Vector3(transform.position.x, respawnHeight, transform.position.z + farDistance);
 		}
 		
-		else if ( cols.gameObject.tag == "MagicBox"
-			|| cols.gameObject.tag == "Shield"
-			|| cols.gameObject.tag == "Key")
+		else if ( collision.gameObject.tag == "MagicBox"
+			|| collision.gameObject.tag == "Shield"
+			|| collision.gameObject.tag == "Key")
 		{
-			transform.position = new Vector3(transform.position.x, yyy, transform.position.z + farDistance);
+			transform.position = new Vector3(transform.position.x, respawnHeight, transform.position.z + farDistance);
 		}
-		else if(cols.gameObject.name == "ramp"){
-			transform.position = new Vector3(transform.position.x, yyy, transform.position.z + farDistance);
+		else if(collision.gameObject.name == "ramp"){
+			transform.position = new Vector3(transform.position.x, respawnHeight, transform.position.z + farDistance);
 		}
 		
 	}

@@ -4,7 +4,7 @@ public class coinsVisibleCheck : MonoBehaviour {
 
 	GameObject coinSet;
 
-	float PlayerXpos;
+	float PlayerZpos;
 	// Use this for initialization
 	void Start () {
 		coinSet=gameObject;
@@ -16,9 +16,9 @@ public class coinsVisibleCheck : MonoBehaviour {
 	void Update () {
 	if(LoopTrackCs.looptrackCs.Player)
 	{
-	PlayerXpos=LoopTrackCs.looptrackCs.Player.transform.position.z-150;
+	PlayerZpos=LoopTrackCs.looptrackCs.Player.position.z-150;
 	
-		if(PlayerXpos>transform.position.z  )
+		if(PlayerZpos>transform.position.z  )
 		{
 			tempNum=UnityEngine.Random.Range(0,2);
 			if(tempNum==1)
@@ -26,7 +26,7 @@ public class coinsVisibleCheck : MonoBehaviour {
 				restoreCoins();
 			}
 		}
-		if(PlayerXpos>transform.position.z  )
+		if(PlayerZpos>transform.position.z  )
 		{
 			transform.position = new Vector3(transform.position.x,7 , transform.position.z+700);
 		}

@@ -32,7 +32,7 @@ public class cointRotation : MonoBehaviour {
 			
 			if(transform.position.y<-30)
 			{
-				transform.rigidbody.velocity=Vector3.zero;
+				rigidbody.velocity=Vector3.zero;
 				transform.position = new Vector3(transform.position.x, 35, transform.position.z);
 			}	
 		
@@ -46,9 +46,9 @@ public class cointRotation : MonoBehaviour {
 	{
 	}
 	
-	void OnTriggerEnter(Collider cold)
+	void OnTriggerEnter(Collider other)
 	{
-		if(cold.tag=="Player")
+		if(other.tag=="Player")
 		{
 			StartCoroutine(wait("resetPos"));
 		}
@@ -62,7 +62,7 @@ public class cointRotation : MonoBehaviour {
 		
 		if(str=="start")
 		{
-			player=SmoothFollowCs.mee.target.transform;
+			player=SmoothFollowCs.mee.target;
 		}
 		
 		else if(str=="resetPos")
