@@ -29,8 +29,8 @@ public class LoopTrackCs : MonoBehaviour
 	public GUITexture help3;
 	public GUITexture help4;
 	private int h1Count;
-	private bool bool1;
-	private bool bool2;
+	private bool secondSegmentMoved;
+	private bool watchSecondSegment;
 	private bool bool3;
 	private bool track3Bool;
 	private bool track4Bool;
@@ -55,16 +55,16 @@ public class LoopTrackCs : MonoBehaviour
 	public GameObject BonusLevel;
 	private int RandomPlace;
 	
-	bool check1 = true;
+	bool canSpawnPowerUp = true;
 	
 	private int RandomTrackChangeCount;
-	private int TempIncNumb;
-	private int TempIncNumb2;
+	private int crossingCount;
+	private int crossingCount2;
 	public float PlayerXpos;
 	public int randomTheme;
 	private int MinRandomRange = 0;
 	int MaxRandomRange = 3;
-	private int R;
+	private int lastTheme;
 	private int totalTracks = 11;
 	
 	public static bool isStart = true;
@@ -90,7 +90,7 @@ public class LoopTrackCs : MonoBehaviour
 	{		
 		// Objects on layer 9 do not collide with each other.
 		Physics.IgnoreLayerCollision(9, 9);
-		check1 = true;
+		canSpawnPowerUp = true;
 		boosterr = bostertimerrr;
 		boosterr.SetActive(false);
 		
@@ -253,11 +253,11 @@ public class LoopTrackCs : MonoBehaviour
 	{
 		// PlayerXpos is a z value, not x; the 50 offset delays each leapfrog until the player is
 		// 50 units past a segment's start.
-		PlayerXpos = Player.transform.position.z - 50;
+		PlayerXpos = Player.position.z - 50;
 		
-		// bool1 and bool2 act as a two-state toggle, so only one segment is moved per crossing and
-		// the same crossing is not handled again on later frames.
-		if (!bool1)
+		// secondSegmentMoved and watchSecondSegment act as a two-state toggle, so only one segment
+		// is moved per crossing and the same crossing is not handled again on later frames.
+		if (!secondSegmentMoved)
 		{
 			if (PlayerXpos >= TrackGroup2[tnum0].transform.position.z)
 			{			
@@ -266,8 +266,8 @@ public class LoopTrackCs : MonoBehaviour
 				// it lands at z=434.
 				TrackGroup2[tnum1].transform.position = new Vector3(TrackGroup2[tnum0].transform.position.x, TrackGroup2[tnum0].transform.position.y, TrackGroup2[tnum0].transform.position.z + tempLength);
 				
-				bool1 = true;
-				bool2 = true;
+				secondSegmentMoved = true;
+				watchSecondSegment = true;
 				
 				once = true;
 				
@@ -278,28 +278,28 @@ public class LoopTrackCs : MonoBehaviour
 					PlyerMStright.playerStraight.PlayerVelocity += 1.5f;
 				}
 				
-				TempIncNumb++;
+				crossingCount++;
 				
 				// A new theme is rolled only on every second crossing of tnum0, and powerUpCheck
 				// runs at that same rate. No roll happens during a bonus level.
-				if (TempIncNumb > 1 && !PlyerMStright.playerStraight.bonusLevel)
+				if (crossingCount > 1 && !PlyerMStright.playerStraight.bonusLevel)
 				{
 					randomTheme = Random.Range(MinRandomRange, MaxRandomRange);
 					
-					// If the roll repeats the previous theme (R), it is bumped by one. With
-					// MaxRandomRange 3 and R 2, a roll of 2 becomes 3.
-					if (randomTheme == R)
+					// If the roll repeats the previous theme, it is bumped by one. With
+					// MaxRandomRange 3 and lastTheme 2, a roll of 2 becomes 3.
+					if (randomTheme == lastTheme)
 						randomTheme = randomTheme + 1;
 					else if (randomTheme > totalTracks - 1)
 						randomTheme = randomTheme - 2;
 					
-					TempIncNumb = 0;
+					crossingCount = 0;
 					
 					powerUpCheck();
 					
 				}
 				
-				R = randomTheme;
+				lastTheme = randomTheme;
 				
 				
 				// After z 4000 the theme range widens from [0,3) to [0,7). The Random.Range upper
@@ -317,15 +317,15 @@ public class LoopTrackCs : MonoBehaviour
 			}
 		}
 		
-		if (bool2)
+		if (watchSecondSegment)
 		{
 			if (PlayerXpos >= TrackGroup2[tnum1].transform.position.z)
 			{				
 				// Mirror of the step above: tnum0 jumps 434 ahead of tnum1, so the two segments
 				// alternate and the track never runs out.
 				TrackGroup2[tnum0].transform.position = new Vector3(TrackGroup2[tnum1].transform.position.x, TrackGroup2[tnum1].transform.position.y, TrackGroup2[tnum1].transform.position.z + tempLength);
-				bool2 = false;
-				bool1 = false;
+				watchSecondSegment = false;
+				secondSegmentMoved = false;
 				once = true;
 				
 				if (PlyerMStright.playerStraight != null && PlyerMStright.playerStraight.PlayerVelocity <= 250)
@@ -333,10 +333,10 @@ public class LoopTrackCs : MonoBehaviour
 					PlyerMStright.playerStraight.PlayerVelocity += 1.4f;
 				}
 				
-				TempIncNumb2++;
+				crossingCount2++;
 				track1.themes[randomTheme].transform.position = TrackGroup2[tnum0].transform.position;
 				
-				TempIncNumb2 = 0;
+				crossingCount2 = 0;
 				
 				if (randomTheme != 1)
 					RandomObjsManager.mee.arrangeObjects(RandomObjsManager.mee.objsSet1, track1.themes[randomTheme].transform.position.z);
@@ -349,18 +349,19 @@ public class LoopTrackCs : MonoBehaviour
 	
 	void powerUpCheck()
 	{
-		// check1 blocks another pickup from spawning until callbackmagnet resets it 5 seconds
-		// later.
-		if (check1 && !PlyerMStright.playerStraight.bonusLevel)
+		// Clearing canSpawnPowerUp blocks another pickup from spawning until callbackmagnet sets it
+		// again 5 seconds later.
+		if (canSpawnPowerUp && !PlyerMStright.playerStraight.bonusLevel)
 		{
 			int rand = Random.Range(0, 2);
 			// Each case has an equal 1 in 4 chance. A key spawns only on a further coin flip, and
-			// the bonus level never spawns on theme 1. When neither spawns, check1 stays true.
+			// the bonus level never spawns on theme 1. When neither spawns, canSpawnPowerUp stays
+			// true.
 			int RandPU = Random.Range(0, 4);
 			switch (RandPU)
 			{
 			case 0:
-				check1 = false;
+				canSpawnPowerUp = false;
 				GameObject magnetclone = Instantiate(magnet) as GameObject;
 				// Pickups spawn 300 units ahead of the player (200 for shield and bonus) and 10
 				// units up.
@@ -373,7 +374,7 @@ public class LoopTrackCs : MonoBehaviour
 			
 				if (rndn == 1)
 				{
-					check1 = false;
+					canSpawnPowerUp = false;
 					GameObject keyclone = Instantiate(Key) as GameObject;
 					keyclone.transform.position = Player.position + new Vector3(0, 10, 300);
 					StartCoroutine("callbackmagnet");
@@ -381,7 +382,7 @@ public class LoopTrackCs : MonoBehaviour
 				break;
 				
 			case 2:
-				check1 = false;
+				canSpawnPowerUp = false;
 				GameObject shieldclone = Instantiate(shield) as GameObject;
 				shieldclone.transform.position = Player.position + new Vector3(0, 10, 200);
 				StartCoroutine("callbackmagnet");
@@ -390,7 +391,7 @@ public class LoopTrackCs : MonoBehaviour
 			case 3:
 				if (randomTheme != 1)
 				{
-					check1 = false;
+					canSpawnPowerUp = false;
 					GameObject bonusclone = Instantiate(BonusLevel) as GameObject;
 					bonusclone.transform.position = Player.position + new Vector3(0, 10, 200);
 					StartCoroutine("callbackmagnet");
@@ -406,7 +407,7 @@ public class LoopTrackCs : MonoBehaviour
 	IEnumerator callbackmagnet()
 	{
 		yield return new WaitForSeconds(5f);
-		check1 = true;
+		canSpawnPowerUp = true;
 	}
 	
 	void DisableAlltrcks()
