@@ -16,10 +16,10 @@ public class CameraFollow : MonoBehaviour {
 	/// <summary>
 	/// Holds the most recently started instance.
 	/// </summary>
-	public static CameraFollow instace;
+	public static CameraFollow instance;
 	
 	void Start () {
-		instace = this;
+		instance = this;
 	}
 	
 	void LateUpdate () {
@@ -39,10 +39,9 @@ public class CameraFollow : MonoBehaviour {
 				transform.eulerAngles = Vector3.Lerp (transform.eulerAngles, angleCam, 1 * Time.deltaTime);
 				}
 			} else {
-				Vector3 pos = Vector3.zero;				
 				posCamera.x = Mathf.Lerp (posCamera.x, 0, 5 * Time.deltaTime);
-				posCamera.y = Mathf.Lerp (posCamera.y, pos.y + height, 5 * Time.deltaTime);
-				posCamera.z = pos.z + distance;
+				posCamera.y = Mathf.Lerp (posCamera.y, height, 5 * Time.deltaTime);
+				posCamera.z = distance;
 				transform.position = posCamera;
 				angleCam.x = angle;
 				angleCam.y = transform.eulerAngles.y;
@@ -54,10 +53,9 @@ public class CameraFollow : MonoBehaviour {
 	
 	public void Reset () {
 		shake = false;			
-		Vector3 pos = Vector3.zero;				
 		posCamera.x = 0;
-		posCamera.y = pos.y + height;
-		posCamera.z = pos.z + distance;
+		posCamera.y = height;
+		posCamera.z = distance;
 		transform.position = posCamera;
 		angleCam.x = angle;
 		angleCam.y = transform.eulerAngles.y;

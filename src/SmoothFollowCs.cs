@@ -56,7 +56,7 @@ public class SmoothFollowCs : MonoBehaviour {
 	Vector3 requiredPos;
 	
 	bool tempBool;
-	float tempTval;
+	float wantedY;
 	
 	public Transform rightRot;
 	public Transform leftRot;
@@ -101,18 +101,18 @@ public class SmoothFollowCs : MonoBehaviour {
 						
 						if(LoopTrackCs.looptrackCs && LoopTrackCs.looptrackCs.randomTheme == 1 && distanceTraveled > 100)
 						{
-							tempTval = transform.position.y + 8;
+							wantedY = transform.position.y + 8;
 						}
 						else if(PlyerMStright.playerStraight.anim.GetBool("Roll"))
 						{
-							tempTval = transform.position.y + 7;
+							wantedY = transform.position.y + 7;
 						}
 						else
 						{
-							tempTval = transform.position.y + 10;
+							wantedY = transform.position.y + 10;
 						}
 						
-						requiredPos = Vector3.Lerp (transform.position, new Vector3(transform.position.x , tempTval, wantedPos.z -10), Time.deltaTime * damping*4);
+						requiredPos = Vector3.Lerp (transform.position, new Vector3(transform.position.x , wantedY, wantedPos.z -10), Time.deltaTime * damping*4);
 					}
 					
 					else
@@ -122,7 +122,7 @@ public class SmoothFollowCs : MonoBehaviour {
 							tempBool = true;
 						}
 						
-						requiredPos = Vector3.Lerp (transform.position, new Vector3(transform.position.x , tempTval, wantedPos.z -10), Time.deltaTime * damping*4);
+						requiredPos = Vector3.Lerp (transform.position, new Vector3(transform.position.x , wantedY, wantedPos.z -10), Time.deltaTime * damping*4);
 					}
 				}
 				else

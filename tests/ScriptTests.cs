@@ -23,7 +23,7 @@ public class ScriptTests : Play
 		CameraFollow follow = new GameObject("Camera").AddComponent<CameraFollow>();
 		follow.target = target;
 		Wait(3);
-		Assert.Same(follow, CameraFollow.instace);
+		Assert.Same(follow, CameraFollow.instance);
 		Near(new Vector3(2, 2.5f, 1), follow.transform.position);
 
 		follow.ActiveShake();
