@@ -123,7 +123,7 @@ public class CharacterSelection : MonoBehaviour
 			playChSel.guiTexture.color =_color;
 		}
 		coinsAvail.text=PlayerPrefs.GetInt(GameEnums.Coins).ToString();
-		coinsToSpendText.text=coinsToSpendString[(int)clickCount];
+		coinsToSpendText.text=coinsToSpendString[clickCount];
 	}
 	
 	/// <summary>
@@ -175,9 +175,9 @@ public class CharacterSelection : MonoBehaviour
 				
 			}
 		}
-		if(StoreChSel.guiTexture.GetScreenRect().Contains(position))
+		if(StoreChSel.GetScreenRect().Contains(position))
 		{
-			GUITexture myButton=StoreChSel.guiTexture;
+			GUITexture myButton=StoreChSel;
 			Originalsize =new Rect(myButton.pixelInset.x,myButton.pixelInset.y,myButton.pixelInset.width,myButton.pixelInset.height);
 			MenuPage.mee.mgTweenStore(3);
 			currentButton=myButton;
@@ -334,7 +334,7 @@ public class CharacterSelection : MonoBehaviour
 			
 			
 		}
-		if(StoreChSel.guiTexture.GetScreenRect().Contains(position))
+		if(StoreChSel.GetScreenRect().Contains(position))
 		{
 			iTween.MoveTo(GameObject.Find("StorePage"), iTween.Hash("x",0,"time",1,"delay",0.5f,"easetype", "easeOutExpo"));
 			// The page slides out to x 1, then the next tween jumps it to x -1 after 1 s.

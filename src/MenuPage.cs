@@ -122,7 +122,7 @@ public class MenuPage : MonoBehaviour
 	void showMenuPage(){
 		// The white overlay fades out over 0.5 s after a 0.5 s delay while the move below parks it
 		// at x = -3, outside the visible 0..1 range.
-		iTween.FadeTo(whitescreen.gameObject, iTween.Hash("alpha", 0, "time", 0.5f, "delay", 0.5, "easetype", "easeOutExpo"));
+		iTween.FadeTo(whitescreen, iTween.Hash("alpha", 0, "time", 0.5f, "delay", 0.5, "easetype", "easeOutExpo"));
 		iTween.MoveTo(whitescreen, iTween.Hash("x", -3, "time", 0, "delay", 0, "easetype", "easeOutExpo"));
 		
 		print("showMenu");
@@ -138,7 +138,7 @@ public class MenuPage : MonoBehaviour
 	}
 	
 	void showCharSelection(){
-		iTween.FadeTo(whitescreen.gameObject, iTween.Hash("alpha", 0, "time", 0.5f, "delay", 0.5, "easetype", "easeOutExpo"));
+		iTween.FadeTo(whitescreen, iTween.Hash("alpha", 0, "time", 0.5f, "delay", 0.5, "easetype", "easeOutExpo"));
 		iTween.MoveTo(whitescreen, iTween.Hash("x", -3, "time", 0, "delay", 0, "easetype", "easeOutExpo"));
 		
 		// The menu page slides out to x = 1 over one second, then jumps to x = -1 once that move
@@ -177,7 +177,7 @@ public class MenuPage : MonoBehaviour
 	/// are independent ifs, so overlapping rects each fire.
 	/// </summary>
 	void MouseDownCtrl(Vector2 position) {
-		if (playmenu.guiTexture.GetScreenRect().Contains(position)) {
+		if (playmenu.GetScreenRect().Contains(position)) {
 			GUITexture guiButton = GameObject.Find("playmenu").guiTexture;
 			Originalsize = new Rect (guiButton.pixelInset.x,guiButton.pixelInset.y, guiButton.pixelInset.width, guiButton.pixelInset.height);
 			// iTween ScaleTo on a GUITexture changes its scale, so small negative values shrink
@@ -188,27 +188,27 @@ public class MenuPage : MonoBehaviour
 			moveMoregameCAM(1);
 			StartCoroutine(showAdFreeBTN(false));
 		}
-        if (achivmenu.guiTexture.GetScreenRect().Contains(position)) {
+        if (achivmenu.GetScreenRect().Contains(position)) {
 			GUITexture guiButton = GameObject.Find("achivmenu").guiTexture;
 			Originalsize = new Rect (guiButton.pixelInset.x,guiButton.pixelInset.y, guiButton.pixelInset.width, guiButton.pixelInset.height);
 			iTween.ScaleTo(guiButton.gameObject, iTween.Hash("x", -0.02, "y", -0.02, "time", 0.1, "delay", 0, "easetype", "easeOutQuint"));
 			currentButton = guiButton;
 			
 		}
-        if (lboardmenu.guiTexture.GetScreenRect().Contains(position)) {
+        if (lboardmenu.GetScreenRect().Contains(position)) {
 			GUITexture guiButton = GameObject.Find("lboardmenu").guiTexture;
 			Originalsize = new Rect (guiButton.pixelInset.x,guiButton.pixelInset.y, guiButton.pixelInset.width, guiButton.pixelInset.height);
 			iTween.ScaleTo(guiButton.gameObject, iTween.Hash("x", -0.02, "y", -0.02, "time", 0.1, "delay", 0, "easetype", "easeOutQuint"));
 			currentButton = guiButton;
 		}
-		if (settingsmenu.guiTexture.GetScreenRect().Contains(position)) {
+		if (settingsmenu.GetScreenRect().Contains(position)) {
 			GUITexture guiButton = GameObject.Find("settingsmenu").guiTexture;
 			Originalsize = new Rect (guiButton.pixelInset.x,guiButton.pixelInset.y, guiButton.pixelInset.width, guiButton.pixelInset.height);
 			iTween.ScaleTo(guiButton.gameObject, iTween.Hash("x", -0.02, "y", -0.02, "time", 0.1, "delay", 0, "easetype", "easeOutQuint"));
 			currentButton = guiButton;
 			moveMoregameCAM(2);
 		}
-		if (storeMenu.guiTexture.GetScreenRect().Contains(position)) {
+		if (storeMenu.GetScreenRect().Contains(position)) {
 			GUITexture guiButton = GameObject.Find("storeMenu").guiTexture;
 			Originalsize = new Rect (guiButton.pixelInset.x,guiButton.pixelInset.y, guiButton.pixelInset.width, guiButton.pixelInset.height);
 			iTween.ScaleTo(guiButton.gameObject, iTween.Hash("x", -0.02, "y", -0.02, "time", 0.1, "delay", 0, "easetype", "easeOutQuint"));
@@ -225,21 +225,21 @@ public class MenuPage : MonoBehaviour
 		
 		
 		
-		if (HomeChSel.guiTexture.GetScreenRect().Contains(position)) {
+		if (HomeChSel.GetScreenRect().Contains(position)) {
 			GUITexture guiButton = GameObject.Find("HomeChSel").guiTexture;
 			Originalsize = new Rect (guiButton.pixelInset.x,guiButton.pixelInset.y, guiButton.pixelInset.width, guiButton.pixelInset.height);
 			iTween.ScaleTo(guiButton.gameObject, iTween.Hash("x", -0.02, "y", -0.02, "time", 0.1, "delay", 0, "easetype", "easeOutQuint"));
 			currentButton = guiButton;
 			moveMoregameCAM(0);
 		}
-        if (HomeSettings.guiTexture.GetScreenRect().Contains(position)) {
+        if (HomeSettings.GetScreenRect().Contains(position)) {
 			GUITexture guiButton = GameObject.Find("HomeSettings").guiTexture;
 			Originalsize = new Rect (guiButton.pixelInset.x,guiButton.pixelInset.y, guiButton.pixelInset.width, guiButton.pixelInset.height);
 			iTween.ScaleTo(guiButton.gameObject, iTween.Hash("x", -0.02, "y", -0.02, "time", 0.1, "delay", 0, "easetype", "easeOutQuint"));
 			currentButton = guiButton;
 			moveMoregameCAM(0);
 		}
-        if (HomeStore.guiTexture.GetScreenRect().Contains(position)) {
+        if (HomeStore.GetScreenRect().Contains(position)) {
 			GUITexture guiButton = GameObject.Find("HomeStore").guiTexture;
 			Originalsize = new Rect (guiButton.pixelInset.x,guiButton.pixelInset.y, guiButton.pixelInset.width, guiButton.pixelInset.height);
 			iTween.ScaleTo(guiButton.gameObject, iTween.Hash("x", -0.02, "y", -0.02, "time", 0.1, "delay", 0, "easetype", "easeOutQuint"));
@@ -255,14 +255,14 @@ public class MenuPage : MonoBehaviour
 	/// </summary>
 	void MouseReleaseCtrl(Vector2 position)
 	{
-		if (playmenu.guiTexture.GetScreenRect().Contains(position)) {
+		if (playmenu.GetScreenRect().Contains(position)) {
 			iTween.MoveTo(GameObject.Find("menupage"), iTween.Hash("x", 1, "time", 1f, "delay", 0f, "easetype", "easeOutExpo"));
 			iTween.MoveTo(GameObject.Find("menupage"), iTween.Hash("x", -1, "time", 0f, "delay", 1f, "easetype", "easeOutExpo"));
 			iTween.MoveTo(GameObject.Find("CharSelectionpage"), iTween.Hash("x", 0, "time", 1, "delay", 0.5f, "easetype", "easeOutExpo"));
 			wantedCameraPosition = new Vector3(initCameraPosition.x - 3.5f, initCameraPosition.y - 1.5f, initCameraPosition.z - 3);
 			
 		}
-        if (achivmenu.guiTexture.GetScreenRect().Contains(position)) {
+        if (achivmenu.GetScreenRect().Contains(position)) {
 			// When not signed in, the tap only starts sign-in; the user has to tap again to open
 			// the achievements.
 			if(!PlayGameServices.isSignedIn()){
@@ -271,21 +271,21 @@ public class MenuPage : MonoBehaviour
 				PlayGameServices.showAchievements();
 			}
 		}
-        if (lboardmenu.guiTexture.GetScreenRect().Contains(position)) {
+        if (lboardmenu.GetScreenRect().Contains(position)) {
 			if(!PlayGameServices.isSignedIn()){
 				PlayGameServices.authenticate();
 			}else{
 				PlayGameServices.showLeaderboard(GSConfig.LB_1);
 			}
 		}
-		if (settingsmenu.guiTexture.GetScreenRect().Contains(position)) {
+		if (settingsmenu.GetScreenRect().Contains(position)) {
 			iTween.MoveTo(GameObject.Find("menupage"), iTween.Hash("x", 1, "time", 1f, "delay", 0f, "easetype", "easeOutExpo"));
 			iTween.MoveTo(GameObject.Find("menupage"), iTween.Hash("x", -1, "time", 0f, "delay", 1f, "easetype", "easeOutExpo"));
 			iTween.MoveTo(GameObject.Find("SettingsPage"), iTween.Hash("x", 0, "time", 1, "delay", 0.5f, "easetype", "easeOutExpo"));
 			
 			StartCoroutine(showAdFreeBTN(false));
 		}
-		if (storeMenu.guiTexture.GetScreenRect().Contains(position)) {
+		if (storeMenu.GetScreenRect().Contains(position)) {
 			iTween.MoveTo(GameObject.Find("menupage"), iTween.Hash("x", 1, "time", 1f, "delay", 0f, "easetype", "easeOutExpo"));
 			iTween.MoveTo(GameObject.Find("menupage"), iTween.Hash("x", -1, "time", 0f, "delay", 1f, "easetype", "easeOutExpo"));
 			iTween.MoveTo(GameObject.Find("StorePage"), iTween.Hash("x", 0, "time", 1, "delay", 0.5f, "easetype", "easeOutExpo"));
@@ -298,7 +298,7 @@ public class MenuPage : MonoBehaviour
 		
 		
 		
-		if (HomeChSel.guiTexture.GetScreenRect().Contains(position)) {
+		if (HomeChSel.GetScreenRect().Contains(position)) {
 			// The return slide waits 0.5 s so the outgoing page has started moving first; the
 			// outgoing page then snaps to x = -1 after its one-second slide.
 			iTween.MoveTo(GameObject.Find("menupage"), iTween.Hash("x", 0, "time", 1f, "delay", 0.5f, "easetype", "easeOutExpo"));
@@ -308,13 +308,13 @@ public class MenuPage : MonoBehaviour
 			wantedCameraPosition = initCameraPosition;
 			moveMoregameCAM(0);
 		}
-        if (HomeSettings.guiTexture.GetScreenRect().Contains(position)) {
+        if (HomeSettings.GetScreenRect().Contains(position)) {
 			iTween.MoveTo(GameObject.Find("menupage"), iTween.Hash("x", 0, "time", 1f, "delay", 0.5f, "easetype", "easeOutExpo"));
 			iTween.MoveTo(GameObject.Find("SettingsPage"), iTween.Hash("x", 1, "time", 1, "delay", 0, "easetype", "easeOutExpo"));
 			iTween.MoveTo(GameObject.Find("SettingsPage"), iTween.Hash("x", -1, "time", 0, "delay", 1, "easetype", "easeOutExpo"));
 			moveMoregameCAM(0);
 		}
-        if (HomeStore.guiTexture.GetScreenRect().Contains(position)) {
+        if (HomeStore.GetScreenRect().Contains(position)) {
 			iTween.MoveTo(GameObject.Find("menupage"), iTween.Hash("x", 0, "time", 1f, "delay", 0.5f, "easetype", "easeOutExpo"));
 			iTween.MoveTo(GameObject.Find("StorePage"), iTween.Hash("x", 1, "time", 1, "delay", 0, "easetype", "easeOutExpo"));
 			iTween.MoveTo(GameObject.Find("StorePage"), iTween.Hash("x", -1, "time", 0, "delay", 1, "easetype", "easeOutExpo"));
@@ -380,7 +380,7 @@ public class MenuPage : MonoBehaviour
     }
     void xfun(float buttonwidth, float buttonheight)
     {
-        xval = (float)buttonwidth / (float)buttonheight;
+        xval = buttonwidth / buttonheight;
     }
 
     void xdashfun(float buttonwidth, float pageres, float minscreen)

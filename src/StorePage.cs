@@ -63,7 +63,7 @@ public class StorePage : MonoBehaviour
 		GoogleIABManager.queryInventorySucceededEvent += queryInventorySucceededEvent;
 		GoogleIABManager.queryInventoryFailedEvent += queryInventoryFailedEvent;
 		
-		iTween.FadeTo(tab1.gameObject, iTween.Hash("alpha",0.2f, "time", 0.5f, "delay", 0.5, "easetype", "easeOutExpo"));
+		iTween.FadeTo(tab1, iTween.Hash("alpha",0.2f, "time", 0.5f, "delay", 0.5, "easetype", "easeOutExpo"));
 		
 		iTween.MoveTo(window2, iTween.Hash("x", -50,"time",0, "delay", 0, "easetype", "easeOutExpo"));
 		iTween.MoveTo(window3, iTween.Hash("x", -50,"time",0, "delay", 0, "easetype", "easeOutExpo"));
@@ -131,8 +131,8 @@ public class StorePage : MonoBehaviour
 		}
 		
 		if(tab1.guiTexture.GetScreenRect().Contains(position)){
-			iTween.FadeTo(tab1.gameObject, iTween.Hash("alpha",0.2f, "time", 0.2f, "delay", 0, "easetype", "easeOutExpo"));
-			iTween.FadeTo(tab2.gameObject, iTween.Hash("alpha",1f, "time", 0.2f, "delay", 0, "easetype", "easeOutExpo"));
+			iTween.FadeTo(tab1, iTween.Hash("alpha",0.2f, "time", 0.2f, "delay", 0, "easetype", "easeOutExpo"));
+			iTween.FadeTo(tab2, iTween.Hash("alpha",1f, "time", 0.2f, "delay", 0, "easetype", "easeOutExpo"));
 			
 			iTween.MoveTo(window2, iTween.Hash("x", -50,"time",0, "delay", 0, "easetype", "easeOutExpo"));
 			iTween.MoveTo(window3, iTween.Hash("x", -50,"time",0, "delay", 0, "easetype", "easeOutExpo"));
@@ -147,8 +147,8 @@ public class StorePage : MonoBehaviour
 			iTween.MoveTo(buy5, iTween.Hash("x", 0.73,"time",0, "delay", 0, "easetype", "easeOutExpo"));
 		}
 		if(tab2.guiTexture.GetScreenRect().Contains(position)){
-			iTween.FadeTo(tab2.gameObject, iTween.Hash("alpha",0.2f, "time", 0.2f, "delay", 0, "easetype", "easeOutExpo"));
-			iTween.FadeTo(tab1.gameObject, iTween.Hash("alpha",1f, "time", 0.2f, "delay", 0, "easetype", "easeOutExpo"));
+			iTween.FadeTo(tab2, iTween.Hash("alpha",0.2f, "time", 0.2f, "delay", 0, "easetype", "easeOutExpo"));
+			iTween.FadeTo(tab1, iTween.Hash("alpha",1f, "time", 0.2f, "delay", 0, "easetype", "easeOutExpo"));
 			
 			iTween.MoveTo(window1, iTween.Hash("x", -50,"time",0, "delay", 0, "easetype", "easeOutExpo"));
 			iTween.MoveTo(window2, iTween.Hash("x", 0.51,"time",0, "delay", 0, "easetype", "easeOutExpo"));
